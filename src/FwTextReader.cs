@@ -99,10 +99,9 @@ namespace PelvaTo.A2iA.FormMigrator {
             else {
                 throw new Exception( "The element name expected: " + line );
             }
-            // The value is the rest of the line after '=', untrimmed at its start. "FL_ROW = 12"
-            // gives " 12".
+            // The value is the rest of the line after '=', trimmed. "FL_ROW = 12" gives "12".
             if( eq + 1 < line.Length ) {
-                value = line.Substring( eq + 1, line.Length - eq - 1 );
+                value = line.Substring( eq + 1, line.Length - eq - 1 ).Trim();
             }
             else if( PeekNonSpace( reader ) == '{' ) {
                 ConstructChildren( reader );
