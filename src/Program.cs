@@ -8,7 +8,6 @@ namespace PelvaTo.A2iA.FormMigrator {
         /// </summary>
         [STAThread]
         static void Main() {
-            Application.EnableVisualStyles();
             Application.Run( new MainForm() );
         }
     }
