@@ -11,13 +11,13 @@ namespace PelvaTo.A2iA.FormMigrator {
         public event NodeAddedDelegate NodeAdded;
 
         /// <summary>
-        /// Parses the whole file into a tree at construction; a parse failure throws here and the
-        /// reader is not closed.
+        /// Parses the whole file into a tree at construction; a parse failure throws here, and the
+        /// reader is closed either way.
         /// </summary>
         public FwTextReader( string fileName ) {
-            StreamReader reader = new StreamReader( fileName );
-            fwTree = new FwNode( reader );
-            reader.Close();
+            using( StreamReader reader = new StreamReader( fileName ) ) {
+                fwTree = new FwNode( reader );
+            }
         }
 
         /// <summary>
