@@ -152,11 +152,11 @@ namespace PelvaTo.A2iA.FormMigrator {
             return builder.ToString();
         }
 
-        private static string ConvertUnits( int p ) {
+        private static string ConvertUnits( int pixels ) {
             // Zero and negative inputs both give "0.000000". Because of '#', a value under 1 mm
             // has no leading zero: 1 px gives ".365760".
-            if( p > 0 ) {
-                return ( p * FW_PX_TO_MM ).ToString( "#.000000" );
+            if( pixels > 0 ) {
+                return ( pixels * FW_PX_TO_MM ).ToString( "#.000000" );
             }
             else {
                 return "0.000000";
